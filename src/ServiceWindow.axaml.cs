@@ -60,6 +60,21 @@ public partial class ServiceWindow : Window
         AddEditWindow.Show();
         Close();
     }
+    private void EditButton_Click(object sender, RoutedEventArgs e)
+    {
+        var AddEditWindow = new AddEditWindow((Service)((Button)sender).DataContext!);
+        AddEditWindow.Show();
+        Close();
+    }
+    private void DeleteButton_Click(object sender, RoutedEventArgs e)
+    {
+        using (var context = new Context())
+        {
+            context.Remove((Service)((Button)sender).DataContext!);
+            context.SaveChanges();
+        }
+        DisplayService();
+    }
     private void SortComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
         DisplayService();
@@ -92,7 +107,7 @@ public partial class ServiceWindow : Window
         {
             case 1:
                 // Bands are half-open, [low, high), so a discount on a boundary such as 0.05 falls
-                // only in the higher band, and exactly 1 matches no band.
+                // only in the higher band; the last band also takes exactly 1.
                 displayList = displayList.Where(x => x.Discount >= 0 && x.Discount < 0.05M).ToList();
                 break;
 
@@ -106,7 +121,7 @@ public partial class ServiceWindow : Window
                 displayList = displayList.Where(x => x.Discount >= 0.30M && x.Discount < 0.70M).ToList();
                 break;
             case 5:
-                displayList = displayList.Where(x => x.Discount >= 0.70M && x.Discount < 1M).ToList();
+                displayList = displayList.Where(x => x.Discount >= 0.70M && x.Discount <= 1M).ToList();
                 break;
         }
         if (!string.IsNullOrEmpty(SearchTextBox.Text))
