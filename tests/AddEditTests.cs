@@ -31,9 +31,10 @@ public class AddEditTests
     public void AddOpensEmptyFormAndSavesNewServiceIntoTheList()
     {
         TestApp.LogInAsAdmin().Click("AddButton");
-        Assert.True(string.IsNullOrEmpty(Form().Find<TextBox>("TitleTextBox").Text));
-        Fill(Form(), "Новая услуга", "1234", 0.2M.ToString());
-        Form().Click("SaveButton");
+        var form = Form();
+        Assert.True(string.IsNullOrEmpty(form.Find<TextBox>("TitleTextBox").Text));
+        Fill(form, "Новая услуга", "1234", 0.2M.ToString());
+        form.Click("SaveButton");
 
         var added = Assert.Single(Context.Services, s => s.Title == "Новая услуга");
         TestApp.Change(context => context.Remove(added));
@@ -66,10 +67,11 @@ public class AddEditTests
         var service = new Service { Title = "Услуга до правки", Cost = 500, DurationInSeconds = 10 };
         TestApp.Change(context => context.Add(service));
         ClickInRow(service, "EditButton");
-        Assert.Equal("Услуга до правки", Form().Find<TextBox>("TitleTextBox").Text);
-        Assert.Equal(500M, decimal.Parse(Form().Find<TextBox>("CostTextBox").Text!));
-        Fill(Form(), "Услуга после правки", "700", 0.3M.ToString());
-        Form().Click("SaveButton");
+        var form = Form();
+        Assert.Equal("Услуга до правки", form.Find<TextBox>("TitleTextBox").Text);
+        Assert.Equal(500M, decimal.Parse(form.Find<TextBox>("CostTextBox").Text!));
+        Fill(form, "Услуга после правки", "700", 0.3M.ToString());
+        form.Click("SaveButton");
 
         var edited = Assert.Single(Context.Services, s => s.Id == service.Id);
         TestApp.Change(context => context.Remove(edited));
