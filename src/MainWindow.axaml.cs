@@ -1,3 +1,4 @@
+using System;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using Avalonia.Media;
@@ -6,7 +7,8 @@ namespace DemoService;
 
 public partial class MainWindow : Window
 {
-    private readonly string adminCode = "0000";
+    // The code comes from DEMOSERVICE_ADMIN_CODE; the default is 0000.
+    private readonly string adminCode = Environment.GetEnvironmentVariable("DEMOSERVICE_ADMIN_CODE") ?? "0000";
 
     public MainWindow()
     {

@@ -1,3 +1,4 @@
+using System;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Xunit;
@@ -46,5 +47,25 @@ public class LoginTests
         login.Click("AdminButton");
         Assert.Same(login, Assert.Single(TestApp.Windows));
         Assert.Same(Colors.red, login.Find<TextBlock>("PasswordError").Foreground);
+    }
+
+    [AvaloniaFact]
+    public void AdminCodeSettingReplacesDefaultCode()
+    {
+        Environment.SetEnvironmentVariable("DEMOSERVICE_ADMIN_CODE", "4321");
+        try
+        {
+            var login = TestApp.Start();
+            login.Find<TextBox>("Password").Text = "0000";
+            login.Click("AdminButton");
+            Assert.Same(login, Assert.Single(TestApp.Windows));
+            login.Find<TextBox>("Password").Text = "4321";
+            login.Click("AdminButton");
+            Assert.True(Assert.IsType<ServiceWindow>(Assert.Single(TestApp.Windows)).Find<Button>("AddButton").IsVisible);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DEMOSERVICE_ADMIN_CODE", null);
+        }
     }
 }
