@@ -49,21 +49,21 @@ public partial class ServiceWindow : Window
     }
     public void AddButtonClick(object sender, RoutedEventArgs args)
     {
-        var AddEditWindow = new AddEditWindow();
-        AddEditWindow.Show();
+        var addEditWindow = new AddEditWindow();
+        addEditWindow.Show();
         // Closing this window hands control to the add form.
         Close();
     }
     private void AddButton_Click(object sender, RoutedEventArgs e)
     {
-        var AddEditWindow = new AddEditWindow();
-        AddEditWindow.Show();
+        var addEditWindow = new AddEditWindow();
+        addEditWindow.Show();
         Close();
     }
     private void EditButton_Click(object sender, RoutedEventArgs e)
     {
-        var AddEditWindow = new AddEditWindow((Service)((Button)sender).DataContext!);
-        AddEditWindow.Show();
+        var addEditWindow = new AddEditWindow((Service)((Button)sender).DataContext!);
+        addEditWindow.Show();
         Close();
     }
     private void DeleteButton_Click(object sender, RoutedEventArgs e)
